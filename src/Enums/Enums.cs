@@ -14,5 +14,5 @@ namespace QuabeLix.Contacts.Enums
 
     public enum ContactsSubType { N_A = 0, AssistCoach = 1, Coach = 2, Father = 3, Manager = 4, Mother = 5, OtherParent = 6, Owner = 7, Secretary = 8 };
 	
-    public enum ContactsType { N_A = 0, Player = 1, Staff = 2 }
+    public enum ContactsType { N_A = 0, Player = 1, Staff = 2, Global = 3 }
 }

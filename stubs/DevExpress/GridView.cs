@@ -1,0 +1,221 @@
+// Stand-in for the DevExpress types that src/ uses, built on System.Windows.Forms; not the real suite.
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Linq;
+using System.Windows.Forms;
+using DevExpress.Data;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Columns;
+using DevExpress.XtraGrid.Views.Base;
+
+namespace DevExpress.XtraGrid.Views.Grid
+{
+    public enum DrawFocusRectStyle { None, CellFocus, RowFocus }
+
+    public class InitNewRowEventArgs : EventArgs
+    {
+        public InitNewRowEventArgs(int rowHandle) { RowHandle = rowHandle; }
+        public int RowHandle { get; }
+    }
+
+    public delegate void InitNewRowEventHandler(object sender, InitNewRowEventArgs e);
+
+    /// <summary>
+    /// The rows of the data source in a DataGridView, with the visible columns; a row handle is the
+    /// row's index in the rows shown, -1 for none.
+    /// </summary>
+    public class GridView : BaseView
+    {
+        private readonly DataGridView grid = new DataGridView();
+        private DataView source;
+        private DataView rows;
+        private int focused = -1;
+
+        public GridView()
+        {
+            grid.BindingContext = new BindingContext();
+            grid.AutoGenerateColumns = false;
+            grid.AllowUserToAddRows = false;
+            grid.AllowUserToDeleteRows = false;
+            grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            grid.CurrentCellChanged += delegate { Focused(grid.CurrentCellAddress.Y); };
+            grid.RowValidating += grid_RowValidating;
+            grid.CellFormatting += grid_CellFormatting;
+            grid.DataError += (sender, e) => e.ThrowException = false;
+            grid.MouseDown += (sender, e) =>
+            {
+                if (grid.HitTest(e.X, e.Y).RowIndex >= 0 && GridControl != null) GridControl.RaiseMouseDown(e);
+            };
+        }
+
+        public List<StyleFormatCondition> FormatConditions { get; } = new List<StyleFormatCondition>();
+        public List<GridColumnSortInfo> SortInfo { get; } = new List<GridColumnSortInfo>();
+        public int GroupCount { get; set; }
+        public string GroupFormat { get; set; }
+        public DrawFocusRectStyle FocusRectStyle { get; set; }
+
+        public event InitNewRowEventHandler InitNewRow;
+        public event ValidateRowEventHandler ValidateRow;
+        public event FocusedRowChangedEventHandler FocusedRowChanged;
+
+        internal override Control View
+        {
+            get { return grid; }
+        }
+
+        public int RowCount
+        {
+            get { return rows == null ? 0 : rows.Count; }
+        }
+
+        public int SelectedRowsCount
+        {
+            get { return grid.SelectedRows.Count; }
+        }
+
+        public int FocusedRowHandle
+        {
+            get { return focused; }
+            set
+            {
+                if (value >= 0 && value < grid.Rows.Count && grid.Columns.Count > 0)
+                    grid.CurrentCell = grid.Rows[value].Cells[grid.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index];
+            }
+        }
+
+        public DataRow GetDataRow(int rowHandle)
+        {
+            return rowHandle >= 0 && rowHandle < RowCount ? rows[rowHandle].Row : null;
+        }
+
+        /// <summary>Adds a row at the end of the rows shown, raises InitNewRow for it and focuses it.</summary>
+        public void AddNewRow()
+        {
+            rows.AddNew();
+            int handle = rows.Count - 1;
+            if (InitNewRow != null) InitNewRow(this, new InitNewRowEventArgs(handle));
+            FocusedRowHandle = handle;
+        }
+
+        public void DeleteSelectedRows()
+        {
+            foreach (int index in grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderByDescending(i => i).ToList())
+                rows[index].Delete();
+        }
+
+        /// <summary>Sets the error shown on the focused row's cell of the column.</summary>
+        public void SetColumnError(GridColumn column, string errorText)
+        {
+            DataRow row = GetDataRow(FocusedRowHandle);
+            if (row != null) row.SetColumnError(column.FieldName, errorText);
+        }
+
+        internal override void Bind(object dataSource)
+        {
+            if (source != null && rows != source) source.ListChanged -= source_ListChanged;
+            source = AsDataView(dataSource);
+            // The grouped columns, then the sort columns, order the rows.
+            string sort = string.Join(",", Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex).Select(c => "[" + c.FieldName + "]")
+                .Concat(SortInfo.Select(s => "[" + s.Column.FieldName + "]" + (s.SortOrder == ColumnSortOrder.Descending ? " DESC" : ""))));
+            rows = source == null || sort.Length == 0 ? source : new DataView(source.Table, source.RowFilter, sort, source.RowStateFilter);
+            if (rows != source) source.ListChanged += source_ListChanged;
+
+            grid.DataSource = null;
+            grid.Columns.Clear();
+            foreach (GridColumn column in Columns.Shown())
+            {
+                var lookup = column.ColumnEdit as RepositoryItemLookUpEdit;
+                DataGridViewColumn shown = lookup == null ? (DataGridViewColumn)new DataGridViewTextBoxColumn()
+                    : new DataGridViewComboBoxColumn { DataSource = lookup.Rows(), DisplayMember = lookup.DisplayMember, ValueMember = lookup.ValueMember };
+                shown.DataPropertyName = column.FieldName;
+                shown.HeaderText = column.Caption;
+                shown.Name = column.FieldName;
+                grid.Columns.Add(shown);
+            }
+            grid.ReadOnly = !OptionsBehavior.Editable;
+            grid.ColumnHeadersVisible = OptionsView.ShowColumnHeaders;
+            grid.DataSource = rows;
+            Focused(grid.CurrentCellAddress.Y);
+        }
+
+        private void source_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            if (e.ListChangedType == ListChangedType.Reset && rows.RowFilter != source.RowFilter)
+                rows.RowFilter = source.RowFilter;
+        }
+
+        private void Focused(int handle)
+        {
+            if (handle == focused) return;
+            int previous = focused;
+            focused = handle;
+            if (FocusedRowChanged != null) FocusedRowChanged(this, new FocusedRowChangedEventArgs(previous, handle));
+        }
+
+        /// <summary>A changed row is left only when ValidateRow leaves it valid.</summary>
+        private void grid_RowValidating(object sender, DataGridViewCellCancelEventArgs e)
+        {
+            if (ValidateRow == null || e.RowIndex < 0 || e.RowIndex >= RowCount) return;
+            DataRowView row = rows[e.RowIndex];
+            if (!row.IsNew && !row.IsEdit && row.Row.RowState == DataRowState.Unchanged) return;
+            var args = new ValidateRowEventArgs(e.RowIndex);
+            ValidateRow(this, args);
+            e.Cancel = !args.Valid;
+        }
+
+        private void grid_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
+        {
+            DataRow row = GetDataRow(e.RowIndex);
+            if (row == null) return;
+            foreach (StyleFormatCondition condition in FormatConditions)
+                if (condition.Condition == FormatConditionEnum.Equal && Equals(row[condition.Column.FieldName], condition.Value1))
+                    e.CellStyle.Font = condition.Appearance.Font;
+        }
+    }
+}
+
+namespace DevExpress.XtraGrid.Views.Card
+{
+    /// <summary>A card for each row, showing the view's own visible columns.</summary>
+    public class CardView : BaseView
+    {
+        private readonly FlowLayoutPanel cards = new FlowLayoutPanel { AutoScroll = true };
+        private DataView source;
+
+        public int FocusedCardTopFieldIndex { get; set; }
+        public ScrollVisibility VertScrollVisibility { get; set; }
+
+        internal override Control View
+        {
+            get { return cards; }
+        }
+
+        internal override void Bind(object dataSource)
+        {
+            if (source != null) source.ListChanged -= source_ListChanged;
+            source = AsDataView(dataSource);
+            if (source != null) source.ListChanged += source_ListChanged;
+            Fill();
+        }
+
+        private void source_ListChanged(object sender, ListChangedEventArgs e)
+        {
+            Fill();
+        }
+
+        private void Fill()
+        {
+            cards.Controls.Clear();
+            if (source == null) return;
+            foreach (DataRowView row in source)
+            {
+                var card = new Label { AutoSize = true, BorderStyle = BorderStyle.FixedSingle, Padding = new Padding(4) };
+                card.Text = string.Join(Environment.NewLine, Columns.Shown().Select(c => c.Caption + ": " + row[c.FieldName]));
+                card.MouseDown += (sender, e) => { if (GridControl != null) GridControl.RaiseMouseDown(e); };
+                cards.Controls.Add(card);
+            }
+        }
+    }
+}
