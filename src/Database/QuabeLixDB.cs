@@ -52,7 +52,8 @@ namespace QuabeLix.Database
                         if (!reader.IsDBNull(4))
                         {
                             DataColumn column = curDataSet.Tables[name].Columns[reader.GetString(1)];
-                            column.DefaultValue = Convert.ChangeType(reader.GetString(4).Trim('\''), column.DataType);
+                            using (var value = new SqliteCommand("SELECT " + reader.GetString(4), connection))
+                                column.DefaultValue = Convert.ChangeType(value.ExecuteScalar(), column.DataType);
                         }
             }
         }

@@ -6,6 +6,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Data;
+using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Base;
@@ -32,6 +33,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         private DataView source;
         private DataView rows;
         private int focused = -1;
+        private DataRow newRow;
+        /// <summary>Picks the value of a lookup cell: Name holds the field, TabIndex the row handle.</summary>
+        private readonly LookUpEdit picker = new LookUpEdit { Visible = false };
 
         public GridView()
         {
@@ -40,9 +44,14 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.AllowUserToAddRows = false;
             grid.AllowUserToDeleteRows = false;
             grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            grid.EditMode = DataGridViewEditMode.EditOnEnter;
             grid.CurrentCellChanged += delegate { Focused(grid.CurrentCellAddress.Y); };
             grid.RowValidating += grid_RowValidating;
             grid.CellFormatting += grid_CellFormatting;
+            grid.CellBeginEdit += grid_CellBeginEdit;
+            grid.Controls.Add(picker);
+            picker.SelectionChangeCommitted += delegate { GetDataRow(picker.TabIndex)[picker.Name] = picker.EditValue; };
+            picker.Leave += delegate { picker.Visible = false; };
             grid.DataError += (sender, e) => e.ThrowException = false;
             grid.MouseDown += (sender, e) =>
             {
@@ -67,7 +76,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public int RowCount
         {
-            get { return rows == null ? 0 : rows.Count; }
+            get { return rows == null ? 0 : rows.Count + (newRow == null ? 0 : 1); }
         }
 
         public int SelectedRowsCount
@@ -87,16 +96,22 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public DataRow GetDataRow(int rowHandle)
         {
-            return rowHandle >= 0 && rowHandle < RowCount ? rows[rowHandle].Row : null;
+            if (newRow != null && rowHandle == rows.Count) return newRow;
+            return rowHandle >= 0 && rowHandle < rows.Count ? rows[rowHandle].Row : null;
         }
 
-        /// <summary>Adds a row at the end of the rows shown, raises InitNewRow for it and focuses it.</summary>
+        /// <summary>
+        /// Makes a new row and raises InitNewRow for it while it is counted as the last row; then adds
+        /// it to the table and focuses it.
+        /// </summary>
         public void AddNewRow()
         {
-            rows.AddNew();
-            int handle = rows.Count - 1;
-            if (InitNewRow != null) InitNewRow(this, new InitNewRowEventArgs(handle));
-            FocusedRowHandle = handle;
+            newRow = rows.Table.NewRow();
+            if (InitNewRow != null) InitNewRow(this, new InitNewRowEventArgs(RowCount - 1));
+            DataRow row = newRow;
+            newRow = null;
+            rows.Table.Rows.Add(row);
+            FocusedRowHandle = rows.Cast<DataRowView>().ToList().FindIndex(view => view.Row == row);
         }
 
         public void DeleteSelectedRows()
@@ -126,9 +141,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.Columns.Clear();
             foreach (GridColumn column in Columns.Shown())
             {
-                var lookup = column.ColumnEdit as RepositoryItemLookUpEdit;
-                DataGridViewColumn shown = lookup == null ? (DataGridViewColumn)new DataGridViewTextBoxColumn()
-                    : new DataGridViewComboBoxColumn { DataSource = lookup.Rows(), DisplayMember = lookup.DisplayMember, ValueMember = lookup.ValueMember };
+                var shown = new DataGridViewTextBoxColumn { Tag = column.ColumnEdit as RepositoryItemLookUpEdit };
                 shown.DataPropertyName = column.FieldName;
                 shown.HeaderText = column.Caption;
                 shown.Name = column.FieldName;
@@ -157,18 +170,41 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>A changed row is left only when ValidateRow leaves it valid.</summary>
         private void grid_RowValidating(object sender, DataGridViewCellCancelEventArgs e)
         {
-            if (ValidateRow == null || e.RowIndex < 0 || e.RowIndex >= RowCount) return;
+            if (ValidateRow == null || e.RowIndex < 0 || e.RowIndex >= rows.Count) return;
             DataRowView row = rows[e.RowIndex];
-            if (!row.IsNew && !row.IsEdit && row.Row.RowState == DataRowState.Unchanged) return;
+            if (!row.IsEdit && row.Row.RowState == DataRowState.Unchanged) return;
             var args = new ValidateRowEventArgs(e.RowIndex);
             ValidateRow(this, args);
             e.Cancel = !args.Valid;
+        }
+
+        /// <summary>A lookup cell is edited by picking a DisplayMember text from the picker laid over it.</summary>
+        private void grid_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
+        {
+            var lookup = grid.Columns[e.ColumnIndex].Tag as RepositoryItemLookUpEdit;
+            if (lookup == null) return;
+            e.Cancel = true;
+            picker.Properties.DisplayMember = lookup.DisplayMember;
+            picker.Properties.ValueMember = lookup.ValueMember;
+            picker.Properties.DataSource = lookup.DataSource;
+            picker.Name = grid.Columns[e.ColumnIndex].DataPropertyName;
+            picker.TabIndex = e.RowIndex;
+            picker.Bounds = grid.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false);
+            picker.EditValue = GetDataRow(e.RowIndex)[picker.Name];
+            picker.Visible = true;
+            picker.Focus();
         }
 
         private void grid_CellFormatting(object sender, DataGridViewCellFormattingEventArgs e)
         {
             DataRow row = GetDataRow(e.RowIndex);
             if (row == null) return;
+            var lookup = grid.Columns[e.ColumnIndex].Tag as RepositoryItemLookUpEdit;
+            if (lookup != null)
+            {
+                e.Value = lookup.Rows().Cast<DataRowView>().Where(r => Equals(r[lookup.ValueMember], e.Value)).Select(r => r[lookup.DisplayMember]).FirstOrDefault();
+                e.FormattingApplied = true;
+            }
             foreach (StyleFormatCondition condition in FormatConditions)
                 if (condition.Condition == FormatConditionEnum.Equal && Equals(row[condition.Column.FieldName], condition.Value1))
                     e.CellStyle.Font = condition.Appearance.Font;
