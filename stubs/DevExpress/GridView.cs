@@ -47,6 +47,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.EditMode = DataGridViewEditMode.EditOnEnter;
             grid.CurrentCellChanged += delegate { Focused(grid.CurrentCellAddress.Y); };
             grid.RowValidating += grid_RowValidating;
+            grid.Validating += (sender, e) => { grid.EndEdit(); e.Cancel = !IsValid(focused); };
             grid.CellFormatting += grid_CellFormatting;
             grid.CellBeginEdit += grid_CellBeginEdit;
             grid.Controls.Add(picker);
@@ -89,7 +90,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             get { return focused; }
             set
             {
-                if (value >= 0 && value < grid.Rows.Count && grid.Columns.Count > 0)
+                if (value >= 0 && value < grid.Rows.Count && grid.Columns.Count > 0 && (value == focused || IsValid(focused)))
                     grid.CurrentCell = grid.Rows[value].Cells[grid.Columns.Cast<DataGridViewColumn>().First(c => c.Visible).Index];
             }
         }
@@ -106,6 +107,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// </summary>
         public void AddNewRow()
         {
+            grid.EndEdit();
+            if (!IsValid(focused)) return;
             newRow = rows.Table.NewRow();
             if (InitNewRow != null) InitNewRow(this, new InitNewRowEventArgs(RowCount - 1));
             DataRow row = newRow;
@@ -124,7 +127,10 @@ namespace DevExpress.XtraGrid.Views.Grid
         public void SetColumnError(GridColumn column, string errorText)
         {
             DataRow row = GetDataRow(FocusedRowHandle);
-            if (row != null) row.SetColumnError(column.FieldName, errorText);
+            if (row == null) return;
+            row.SetColumnError(column.FieldName, errorText);
+            if (grid.Columns.Contains(column.FieldName) && focused < grid.Rows.Count)
+                grid.Rows[focused].Cells[column.FieldName].ErrorText = errorText;
         }
 
         internal override void Bind(object dataSource)
@@ -170,12 +176,17 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// <summary>A changed row is left only when ValidateRow leaves it valid.</summary>
         private void grid_RowValidating(object sender, DataGridViewCellCancelEventArgs e)
         {
-            if (ValidateRow == null || e.RowIndex < 0 || e.RowIndex >= rows.Count) return;
-            DataRowView row = rows[e.RowIndex];
-            if (!row.IsEdit && row.Row.RowState == DataRowState.Unchanged) return;
-            var args = new ValidateRowEventArgs(e.RowIndex);
+            e.Cancel = !IsValid(e.RowIndex);
+        }
+
+        private bool IsValid(int handle)
+        {
+            if (ValidateRow == null || handle < 0 || handle >= rows.Count) return true;
+            DataRowView row = rows[handle];
+            if (!row.IsEdit && row.Row.RowState == DataRowState.Unchanged) return true;
+            var args = new ValidateRowEventArgs(handle);
             ValidateRow(this, args);
-            e.Cancel = !args.Valid;
+            return args.Valid;
         }
 
         /// <summary>A lookup cell is edited by picking a DisplayMember text from the picker laid over it.</summary>
