@@ -44,12 +44,12 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.AllowUserToAddRows = false;
             grid.AllowUserToDeleteRows = false;
             grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
-            grid.EditMode = DataGridViewEditMode.EditOnEnter;
             grid.CurrentCellChanged += delegate { Focused(grid.CurrentCellAddress.Y); };
             grid.RowValidating += grid_RowValidating;
             grid.Validating += (sender, e) => { grid.EndEdit(); e.Cancel = !IsValid(focused); };
             grid.CellFormatting += grid_CellFormatting;
             grid.CellBeginEdit += grid_CellBeginEdit;
+            grid.CellClick += (sender, e) => { if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && grid.Columns[e.ColumnIndex].Tag != null) grid.BeginEdit(false); };
             grid.Controls.Add(picker);
             picker.SelectionChangeCommitted += delegate { GetDataRow(picker.TabIndex)[picker.Name] = picker.EditValue; };
             picker.Leave += delegate { picker.Visible = false; };

@@ -26,7 +26,7 @@ namespace DevExpress.XtraGrid
     }
 
     /// <summary>Shows its MainView over DataSource.</summary>
-    public class GridControl : UserControl, ISupportInitialize
+    public class GridControl : Control, ISupportInitialize
     {
         private object dataSource;
         private BaseView mainView;
@@ -56,6 +56,12 @@ namespace DevExpress.XtraGrid
                 Controls.Add(value.View);
                 value.Bind(dataSource);
             }
+        }
+
+        protected override void OnGotFocus(EventArgs e)
+        {
+            base.OnGotFocus(e);
+            if (mainView != null) mainView.View.Focus();
         }
 
         internal void RaiseMouseDown(MouseEventArgs e)
