@@ -11,9 +11,7 @@ namespace QuabeLix.Contacts.Tests
     {
         public static T Find<T>(Control root, string name) where T : Control
         {
-            Control[] found = root.Controls.Find(name, true);
-            if (found.Length != 1) throw new System.Exception(name + " " + found.Length + " " + root.IsDisposed);
-            return (T)found[0];
+            return root.Controls.Find(name, true).OfType<T>().Single();
         }
 
         private static IEnumerable<Control> All(Control root)

@@ -44,6 +44,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.AllowUserToAddRows = false;
             grid.AllowUserToDeleteRows = false;
             grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            grid.MultiSelect = false;
             grid.CurrentCellChanged += delegate { Focused(grid.CurrentCellAddress.Y); };
             grid.RowValidating += grid_RowValidating;
             grid.Validating += (sender, e) => { grid.EndEdit(); e.Cancel = !IsValid(focused); };
@@ -80,9 +81,10 @@ namespace DevExpress.XtraGrid.Views.Grid
             get { return rows == null ? 0 : rows.Count + (newRow == null ? 0 : 1); }
         }
 
+        /// <summary>One row at a time is selected: the focused one.</summary>
         public int SelectedRowsCount
         {
-            get { return grid.SelectedRows.Count; }
+            get { return focused >= 0 ? 1 : 0; }
         }
 
         public int FocusedRowHandle
@@ -119,8 +121,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         public void DeleteSelectedRows()
         {
-            foreach (int index in grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index).OrderByDescending(i => i).ToList())
-                rows[index].Delete();
+            if (focused >= 0) rows[focused].Delete();
         }
 
         /// <summary>Sets the error shown on the focused row's cell of the column.</summary>
