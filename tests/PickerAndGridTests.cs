@@ -19,7 +19,7 @@ namespace QuabeLix.Contacts.Tests
         /// of the Eagles, Carol (3) his mother, Dan (4) staff of both teams, Hidden (5) hidden, Ed (6)
         /// staff of the deleted team only.
         /// </summary>
-        private static TestDb League()
+        internal static TestDb League()
         {
             var db = new TestDb();
             db.Exec("INSERT INTO tblTeams (TE_Name, TE_Deleted) VALUES ('Eagles', 0), ('Hawks', 0), ('Old', 1)");
@@ -33,7 +33,7 @@ namespace QuabeLix.Contacts.Tests
             return db.Open();
         }
 
-        private static Form Host(Control control)
+        internal static Form Host(Control control)
         {
             var form = new Form();
             control.Dock = DockStyle.Fill;
@@ -42,12 +42,12 @@ namespace QuabeLix.Contacts.Tests
             return form;
         }
 
-        private static GridView View(Control grid)
+        internal static GridView View(Control grid)
         {
             return (GridView)Screen.Find<GridControl>(grid, "gcContacts").MainView;
         }
 
-        private static string[] Shown(GridView view, string field)
+        internal static string[] Shown(GridView view, string field)
         {
             return Enumerable.Range(0, view.RowCount).Select(i => view.GetDataRow(i)[field].ToString()).ToArray();
         }
