@@ -34,6 +34,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         private DataView rows;
         private int focused = -1;
         private DataRow newRow;
+        private bool binding;
         /// <summary>Picks the value of a lookup cell: Name holds the field, TabIndex the row handle.</summary>
         private readonly LookUpEdit picker = new LookUpEdit { Visible = false };
 
@@ -45,8 +46,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.AllowUserToDeleteRows = false;
             grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             grid.MultiSelect = false;
-            grid.CurrentCellChanged += delegate { Focused(grid.CurrentCellAddress.Y); };
-            grid.RowValidating += grid_RowValidating;
+            grid.CurrentCellChanged += grid_CurrentCellChanged;
             grid.Validating += (sender, e) => { grid.EndEdit(); e.Cancel = !IsValid(focused); };
             grid.CellFormatting += grid_CellFormatting;
             grid.CellBeginEdit += grid_CellBeginEdit;
@@ -144,6 +144,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             rows = source == null || sort.Length == 0 ? source : new DataView(source.Table, source.RowFilter, sort, source.RowStateFilter);
             if (rows != source) source.ListChanged += source_ListChanged;
 
+            binding = true;
             grid.DataSource = null;
             grid.Columns.Clear();
             foreach (GridColumn column in Columns.Shown())
@@ -157,6 +158,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.ReadOnly = !OptionsBehavior.Editable;
             grid.ColumnHeadersVisible = OptionsView.ShowColumnHeaders;
             grid.DataSource = rows;
+            binding = false;
             Focused(grid.CurrentCellAddress.Y);
         }
 
@@ -174,10 +176,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (FocusedRowChanged != null) FocusedRowChanged(this, new FocusedRowChangedEventArgs(previous, handle));
         }
 
-        /// <summary>A changed row is left only when ValidateRow leaves it valid.</summary>
-        private void grid_RowValidating(object sender, DataGridViewCellCancelEventArgs e)
+        /// <summary>A changed row is left only when ValidateRow leaves it valid; else the focus goes back to it.</summary>
+        private void grid_CurrentCellChanged(object sender, EventArgs e)
         {
-            e.Cancel = !IsValid(e.RowIndex);
+            if (!binding && grid.CurrentCellAddress.Y != focused && !IsValid(focused))
+                grid.BeginInvoke((Action)(() => FocusedRowHandle = focused));
+            else
+                Focused(grid.CurrentCellAddress.Y);
         }
 
         private bool IsValid(int handle)
