@@ -66,10 +66,8 @@ namespace QuabeLix.Database
             foreach (string name in names)
             {
                 var adapter = new SqliteDataAdapter("SELECT * FROM [" + name + "]", connection);
-                var builder = new SqliteCommandBuilder(adapter);
-                adapter.InsertCommand = builder.GetInsertCommand();
-                adapter.UpdateCommand = builder.GetUpdateCommand();
-                adapter.DeleteCommand = builder.GetDeleteCommand();
+                // The builder gives the adapter its INSERT, UPDATE and DELETE, with the values as parameters.
+                new SqliteCommandBuilder(adapter);
                 adapter.RowUpdated += adapter_RowUpdated;
                 adapter.Update(curDataSet, name);
             }
