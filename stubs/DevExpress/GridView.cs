@@ -47,7 +47,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
             grid.MultiSelect = false;
             grid.CurrentCellChanged += grid_CurrentCellChanged;
-            grid.Validating += (sender, e) => { grid.EndEdit(); e.Cancel = !IsValid(focused); };
+            grid.Validating += (sender, e) => e.Cancel = !PostFocusedRow();
             grid.CellFormatting += grid_CellFormatting;
             grid.CellBeginEdit += grid_CellBeginEdit;
             grid.CellClick += (sender, e) => { if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && grid.Columns[e.ColumnIndex].Tag != null) grid.BeginEdit(false); };
@@ -109,8 +109,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         /// </summary>
         public void AddNewRow()
         {
-            grid.EndEdit();
-            if (!IsValid(focused)) return;
+            if (!PostFocusedRow()) return;
             newRow = rows.Table.NewRow();
             if (InitNewRow != null) InitNewRow(this, new InitNewRowEventArgs(RowCount - 1));
             DataRow row = newRow;
@@ -183,6 +182,13 @@ namespace DevExpress.XtraGrid.Views.Grid
                 grid.BeginInvoke((Action)(() => FocusedRowHandle = focused));
             else
                 Focused(grid.CurrentCellAddress.Y);
+        }
+
+        /// <summary>Ends the cell edit and checks the focused row.</summary>
+        private bool PostFocusedRow()
+        {
+            grid.EndEdit();
+            return IsValid(focused);
         }
 
         private bool IsValid(int handle)
