@@ -146,11 +146,15 @@ namespace DevExpress.XtraGrid.Views.Grid
             binding = true;
             grid.DataSource = null;
             grid.Columns.Clear();
-            foreach (GridColumn column in Columns.Shown())
+            // The grouped columns come first, so each row shows the values it is grouped by: those with a
+            // GroupIndex, else the first GroupCount sort columns.
+            List<GridColumn> grouped = Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex).ToList();
+            if (grouped.Count == 0) grouped = SortInfo.Take(GroupCount).Select(s => s.Column).ToList();
+            foreach (GridColumn column in grouped.Concat(Columns.Shown().Except(grouped)))
             {
                 var shown = new DataGridViewTextBoxColumn { Tag = column.ColumnEdit as RepositoryItemLookUpEdit };
                 shown.DataPropertyName = column.FieldName;
-                shown.HeaderText = column.Caption;
+                shown.HeaderText = string.IsNullOrEmpty(column.Caption) ? column.FieldName : column.Caption;
                 shown.Name = column.FieldName;
                 grid.Columns.Add(shown);
             }
