@@ -138,7 +138,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (source != null && rows != source) source.ListChanged -= source_ListChanged;
             source = AsDataView(dataSource);
             // The grouped columns, then the sort columns, order the rows.
-            string sort = string.Join(",", Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex).Select(c => "[" + c.FieldName + "]")
+            List<GridColumn> grouped = Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex).ToList();
+            string sort = string.Join(",", grouped.Select(c => "[" + c.FieldName + "]")
                 .Concat(SortInfo.Select(s => "[" + s.Column.FieldName + "]" + (s.SortOrder == ColumnSortOrder.Descending ? " DESC" : ""))));
             rows = source == null || sort.Length == 0 ? source : new DataView(source.Table, source.RowFilter, sort, source.RowStateFilter);
             if (rows != source) source.ListChanged += source_ListChanged;
@@ -148,7 +149,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.Columns.Clear();
             // The grouped columns come first, so each row shows the values it is grouped by: those with a
             // GroupIndex, else the first GroupCount sort columns.
-            List<GridColumn> grouped = Columns.Where(c => c.GroupIndex >= 0).OrderBy(c => c.GroupIndex).ToList();
             if (grouped.Count == 0) grouped = SortInfo.Take(GroupCount).Select(s => s.Column).ToList();
             foreach (GridColumn column in grouped.Concat(Columns.Shown().Except(grouped)))
             {
