@@ -95,10 +95,10 @@ namespace QuabeLix.Contacts
 
                 dtDB.Tables["tblContacts"].Rows.Add(dr);
 
-                // The row is saved before LastID is read. Inside an open transaction Save writes
-                // nothing first.
+                // The table gave the new row its key. Inside an open transaction Save writes
+                // nothing yet.
                 Save();
-                co.ID = QuabeLixDB.LastID;
+                co.ID = int.Parse(dr["CO_ID"].ToString());
 
                 // co.ID must be final here, because saveEmails and savePhones copy it into every
                 // child as ContactID.
@@ -133,7 +133,10 @@ namespace QuabeLix.Contacts
 
         private static void setContactdata(Contact co, ref DataRow dr)
         {
-            dr["CO_ID"] = co.ID;
+            // New contacts leave CO_ID unset so the table assigns it. InsertContact reads it back
+            // from the row.
+            if (!(co.isNew()))
+                dr["CO_ID"] = co.ID;
             dr["CO_FirstName"] = co.FirstName;
             dr["CO_LastName"] = co.LastName;
         }
@@ -341,7 +344,7 @@ namespace QuabeLix.Contacts
                 dtDB.Tables["tblContactEmails"].Rows.Add(dr);
 
                 Save();
-                co.ID = QuabeLixDB.LastID;
+                co.ID = int.Parse(dr["CE_ID"].ToString());
             }
             else
                 throw new InvalidIDException("InsertEmail: Invalid ID. Already exists");
@@ -370,7 +373,7 @@ namespace QuabeLix.Contacts
         private static void setEmaildata(ContactEmail co, ref DataRow dr)
         {
             // New e-mails leave CE_ID unset so the table assigns it. InsertEmail reads it back
-            // through LastID after Save.
+            // from the row.
             if (!(co.isNew()))
                 dr["CE_ID"] = co.ID;
             dr["CO_ID"] = co.ContactID;
@@ -435,7 +438,7 @@ namespace QuabeLix.Contacts
                 dtDB.Tables["tblContactPhones"].Rows.Add(dr);
 
                 Save();
-                co.ID = QuabeLixDB.LastID;
+                co.ID = int.Parse(dr["CP_ID"].ToString());
             }
             else
                 throw new InvalidIDException("InsertPhone: Invalid ID. Already exists");
@@ -463,7 +466,7 @@ namespace QuabeLix.Contacts
         private static void setPhonedata(ContactPhone co, ref DataRow dr)
         {
             // New phones leave CP_ID unset so the table assigns it. InsertPhone reads it back
-            // through LastID after Save.
+            // from the row.
             if (!(co.isNew()))
                 dr["CP_ID"] = co.ID;
             dr["CO_ID"] = co.ContactID;

@@ -99,14 +99,23 @@ namespace QuabeLix.Contacts.Tests
             var db = new TestDb();
             int id = db.AddContact("Ann", "Smith");
             db.Open();
+            Contact before = NewContact(), first = NewContact(), second = NewContact();
+            ContactsDB.InsertContact(before);
+            // The file has given a key that it no longer holds.
+            db.Exec("DELETE FROM tblContacts WHERE CO_ID = @p0", db.AddContact("Gone", "Away"));
+            db.Open();
 
             ContactsDB.OpenTransaction();
             ContactsDB.hideContact(id);
             ContactsDB.UpdateContact(new Contact { ID = id, FirstName = "Anna", LastName = "Smith" });
+            ContactsDB.InsertContact(first);
+            ContactsDB.InsertContact(second);
             Assert.Equal(0, db.Exec("SELECT COUNT(*) FROM tblContacts WHERE CO_Deleted = 1 OR CO_FirstName = 'Anna'"));
             ContactsDB.CloseTransaction();
 
             Assert.Equal(1, db.Exec("SELECT COUNT(*) FROM tblContacts WHERE CO_Deleted = 1 AND CO_FirstName = 'Anna'"));
+            foreach (Contact co in new[] { before, first, second })
+                Assert.Equal(2, db.Exec("SELECT COUNT(*) FROM tblContactEmails e JOIN tblContacts c ON c.CO_ID = e.CO_ID WHERE c.CO_ID = @p0", co.ID));
         }
     }
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using System.Data.Common;
+using System.Linq;
 using System.Text;
 using Mono.Data.Sqlite;
 
@@ -19,11 +19,6 @@ namespace QuabeLix.Database
         /// Every table of the open file, with the primary keys, auto-numbers and defaults it declares.
         /// </summary>
         public static DataSet curDataSet;
-
-        /// <summary>
-        /// The key the database gave to the last inserted row.
-        /// </summary>
-        public static int LastID;
 
         public static void Open(string fileName)
         {
@@ -66,22 +61,16 @@ namespace QuabeLix.Database
             foreach (string name in names)
             {
                 var adapter = new SqliteDataAdapter("SELECT * FROM [" + name + "]", connection);
-                // The builder gives the adapter its INSERT, UPDATE and DELETE, with the values as parameters.
+                // A row goes in with all its columns, its key too: rows written before it may refer to
+                // the key the data set gave it. The builder gives the UPDATE and DELETE.
+                string[] columns = curDataSet.Tables[name].Columns.Cast<DataColumn>().Select(c => c.ColumnName).ToArray();
+                string insert = "INSERT INTO [" + name + "] ([" + string.Join("], [", columns) + "]) VALUES (@" + string.Join(", @", columns) + ")";
+                adapter.InsertCommand = new SqliteCommand(insert, connection);
+                foreach (string column in columns)
+                    adapter.InsertCommand.Parameters.Add(new SqliteParameter("@" + column) { SourceColumn = column });
                 new SqliteCommandBuilder(adapter);
-                adapter.RowUpdated += adapter_RowUpdated;
                 adapter.Update(curDataSet, name);
             }
-        }
-
-        private static void adapter_RowUpdated(object sender, RowUpdatedEventArgs e)
-        {
-            if (e.StatementType != StatementType.Insert || e.Status != UpdateStatus.Continue)
-                return;
-            using (var command = new SqliteCommand("SELECT last_insert_rowid()", connection))
-                LastID = Convert.ToInt32(command.ExecuteScalar());
-            DataColumn[] key = e.Row.Table.PrimaryKey;
-            if (key.Length == 1 && key[0].AutoIncrement)
-                e.Row[key[0]] = LastID;
         }
 
         /// <summary>
