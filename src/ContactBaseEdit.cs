@@ -611,6 +611,9 @@ namespace QuabeLix.Contacts
                     // si il y a un onglet détail
                      if( xtraTabControlContact.TabPages.Count > 1 )
                      {
+                         // The grids are read again for the ID that the insert gave.
+                         initEmails();
+                         initPhones();
                          InitDetailTab();
                      }
                      else 

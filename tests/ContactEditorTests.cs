@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraGrid;
 using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraTab;
 using QuabeLix.Contacts.Enums;
 using Xunit;
 
@@ -56,6 +57,25 @@ namespace QuabeLix.Contacts.Tests
             Assert.Equal(1, db.Exec("SELECT COUNT(*) FROM tblContactPhones WHERE CO_ID = @p0 AND PT_ID = 3 AND CP_Phone = '555-0199'", co.ID));
         }
     
+        [Fact]
+        public void NewContactKeepsItsRowsWhenADetailTabKeepsTheEditorOpen()
+        {
+            var db = new TestDb().Open();
+            var co = new Contact();
+            frmContact form = Show(co, ContactsType.Global);
+            Screen.Find<XtraTabControl>(form, "xtraTabControlContact").TabPages.Add(new XtraTabPage());
+            Names(form, "Carl", "Berg");
+            Click(form, "sbEmailsAdd");
+            Grid(form, "gcEmails").GetDataRow(0)["CE_Email"] = "carl@berg.org";
+
+            Click(form, "sbSave");
+            Assert.Equal(1, Grid(form, "gcEmails").RowCount);
+            Click(form, "sbSave");
+
+            Assert.Equal(DialogResult.OK, form.DialogResult);
+            Assert.Equal(1, db.Exec("SELECT COUNT(*) FROM tblContactEmails WHERE CO_ID = @p0 AND CE_Email = 'carl@berg.org'", co.ID));
+        }
+
         [Fact]
         public void NamesAreRequired()
         {
