@@ -96,9 +96,8 @@ namespace QuabeLix.Contacts
 
         public bool isSelected()
         {
-            // Looks only at the grid view; in card mode this reads the grid view's selection, not
-            // the cards.
-            return (gvContacts.SelectedRowsCount > 0);
+            // Looks at the view shown: the grid's rows or the cards.
+            return (((ColumnView)gcContacts.MainView).SelectedRowsCount > 0);
         }
         #endregion
 
@@ -283,9 +282,10 @@ namespace QuabeLix.Contacts
             get
             {
                 // Negative handles are group rows or no focus; -1 is returned then, so callers
-                // must check before use.
-                if (gvContacts.FocusedRowHandle >= 0)
-                { return System.Int32.Parse(gvContacts.GetDataRow(gvContacts.FocusedRowHandle)["ID"].ToString()); }
+                // must check before use. The focus is read from the view shown, grid or cards.
+                ColumnView view = (ColumnView)gcContacts.MainView;
+                if (view.FocusedRowHandle >= 0)
+                { return System.Int32.Parse(view.GetDataRow(view.FocusedRowHandle)["ID"].ToString()); }
                 else return -1;
             }
         }
@@ -295,8 +295,9 @@ namespace QuabeLix.Contacts
             {
                 // Globals rows carry the text '-1' in TeamID, so a focused global contact also
                 // yields -1 here.
-                if (gvContacts.FocusedRowHandle >= 0)
-                { return System.Int32.Parse(gvContacts.GetDataRow(gvContacts.FocusedRowHandle)["TeamID"].ToString()); }
+                ColumnView view = (ColumnView)gcContacts.MainView;
+                if (view.FocusedRowHandle >= 0)
+                { return System.Int32.Parse(view.GetDataRow(view.FocusedRowHandle)["TeamID"].ToString()); }
                 else return -1;
             }
         }

@@ -68,7 +68,9 @@ namespace QuabeLix.Contacts.Tests
             grid.ViewMode = GridContactMode.Group;
             Assert.Equal(new[] { "Others", "Player", "Player Contact", "Team Staff", "Team Staff" }, Shown(view, "Type"));
             grid.ViewMode = GridContactMode.Card;
-            Assert.IsType<CardView>(Screen.Find<GridControl>(grid, "gcContacts").MainView);
+            var cards = Assert.IsType<CardView>(Screen.Find<GridControl>(grid, "gcContacts").MainView);
+            cards.FocusedRowHandle = 4;
+            Assert.Equal(new[] { 4, 2 }, new[] { grid.CurrentContactID, grid.CurrentTeamID });
             form.Dispose();
         }
 

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
+using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DevExpress.Data;
@@ -23,11 +24,8 @@ namespace DevExpress.XtraGrid.Views.Grid
 
     public delegate void InitNewRowEventHandler(object sender, InitNewRowEventArgs e);
 
-    /// <summary>
-    /// The rows of the data source in a DataGridView, with the visible columns; a row handle is the
-    /// row's index in the rows shown, -1 for none.
-    /// </summary>
-    public class GridView : BaseView
+    /// <summary>The rows of the data source in a DataGridView, with the visible columns.</summary>
+    public class GridView : ColumnView
     {
         private readonly DataGridView grid = new DataGridView();
         private DataView source;
@@ -82,12 +80,12 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         /// <summary>One row at a time is selected: the focused one.</summary>
-        public int SelectedRowsCount
+        public override int SelectedRowsCount
         {
             get { return focused >= 0 ? 1 : 0; }
         }
 
-        public int FocusedRowHandle
+        public override int FocusedRowHandle
         {
             get { return focused; }
             set
@@ -97,7 +95,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
         }
 
-        public DataRow GetDataRow(int rowHandle)
+        public override DataRow GetDataRow(int rowHandle)
         {
             if (newRow != null && rowHandle == rows.Count) return newRow;
             return rowHandle >= 0 && rowHandle < rows.Count ? rows[rowHandle].Row : null;
@@ -241,14 +239,41 @@ namespace DevExpress.XtraGrid.Views.Grid
 
 namespace DevExpress.XtraGrid.Views.Card
 {
-    /// <summary>A card for each row, showing the view's own visible columns.</summary>
-    public class CardView : BaseView
+    /// <summary>A card for each row, showing the view's own visible columns; a click focuses the card.</summary>
+    public class CardView : ColumnView
     {
         private readonly FlowLayoutPanel cards = new FlowLayoutPanel { AutoScroll = true };
         private DataView source;
+        private int focused = -1;
 
         public int FocusedCardTopFieldIndex { get; set; }
         public ScrollVisibility VertScrollVisibility { get; set; }
+
+        public override int FocusedRowHandle
+        {
+            get { return focused; }
+            set
+            {
+                if (value < 0 || value >= cards.Controls.Count) return;
+                focused = value;
+                foreach (Control card in cards.Controls)
+                {
+                    bool on = cards.Controls.GetChildIndex(card) == focused;
+                    card.BackColor = on ? SystemColors.Highlight : SystemColors.Window;
+                    card.ForeColor = on ? SystemColors.HighlightText : SystemColors.WindowText;
+                }
+            }
+        }
+
+        public override int SelectedRowsCount
+        {
+            get { return focused >= 0 ? 1 : 0; }
+        }
+
+        public override DataRow GetDataRow(int rowHandle)
+        {
+            return rowHandle >= 0 && rowHandle < cards.Controls.Count ? source[rowHandle].Row : null;
+        }
 
         internal override Control View
         {
@@ -270,15 +295,22 @@ namespace DevExpress.XtraGrid.Views.Card
 
         private void Fill()
         {
+            int last = focused;
+            focused = -1;
             cards.Controls.Clear();
             if (source == null) return;
             foreach (DataRowView row in source)
             {
                 var card = new Label { AutoSize = true, BorderStyle = BorderStyle.FixedSingle, Padding = new Padding(4) };
                 card.Text = string.Join(Environment.NewLine, Columns.Shown().Select(c => c.Caption + ": " + row[c.FieldName]));
-                card.MouseDown += (sender, e) => { if (GridControl != null) GridControl.RaiseMouseDown(e); };
+                card.MouseDown += (sender, e) =>
+                {
+                    FocusedRowHandle = cards.Controls.GetChildIndex(card);
+                    if (GridControl != null) GridControl.RaiseMouseDown(e);
+                };
                 cards.Controls.Add(card);
             }
+            FocusedRowHandle = Math.Min(Math.Max(last, 0), cards.Controls.Count - 1);
         }
     }
 }

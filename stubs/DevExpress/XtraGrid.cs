@@ -233,4 +233,12 @@ namespace DevExpress.XtraGrid.Views.Base
         public void BeginInit() { }
         public void EndInit() { }
     }
+
+    /// <summary>A view of rows; a row handle is the row's index in the rows shown, -1 for none.</summary>
+    public abstract class ColumnView : BaseView
+    {
+        public abstract int FocusedRowHandle { get; set; }
+        public abstract int SelectedRowsCount { get; }
+        public abstract DataRow GetDataRow(int rowHandle);
+    }
 }
