@@ -172,6 +172,7 @@ namespace QuabeLix.Contacts
 			if (tmpForm.ShowDialog() == DialogResult.OK)
 				if (this.ContactAdded!=null)
 					this.ContactAdded(tmpContact);
+			tmpForm.Dispose();
 		}
 
 		/// <summary>
@@ -189,6 +190,7 @@ namespace QuabeLix.Contacts
 				if (this.ContactAdded!=null)
 					this.ContactAdded(tmpContact);
 			}
+			tmpContactDialog.Dispose();
 		}
 
 		private void sbModContact_Click(object sender, EventArgs e)
@@ -212,6 +214,7 @@ namespace QuabeLix.Contacts
 				if (tmpForm.ShowDialog() == DialogResult.OK)
 					if (this.ContactChanged != null)
 						this.ContactChanged(tmpContact);
+				tmpForm.Dispose();
 			}
 		}
 

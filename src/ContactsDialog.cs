@@ -159,7 +159,8 @@ namespace QuabeLix.Contacts
         // the contents of this method with the code editor.
         private void InitializeComponent()
         {
-            this.barManager1 = new DevExpress.XtraBars.BarManager();
+            this.components = new System.ComponentModel.Container();
+            this.barManager1 = new DevExpress.XtraBars.BarManager(this.components);
             this.bar1 = new DevExpress.XtraBars.Bar();
             this.bbiAll = new DevExpress.XtraBars.BarButtonItem();
             this.bbiPlayers = new DevExpress.XtraBars.BarButtonItem();

@@ -79,6 +79,11 @@ namespace DevExpress.XtraBars
     /// <summary>Puts a tool strip on Form for each bar, docked by its DockStyle, when EndInit runs.</summary>
     public class BarManager : Component, ISupportInitialize
     {
+        public BarManager(IContainer container)
+        {
+            container.Add(this);
+        }
+
         public List<Bar> Bars { get; } = new List<Bar>();
         public List<BarDockControl> DockControls { get; } = new List<BarDockControl>();
         public List<BarItem> Items { get; } = new List<BarItem>();
