@@ -79,12 +79,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             get { return rows == null ? 0 : rows.Count + (newRow == null ? 0 : 1); }
         }
 
-        /// <summary>One row at a time is selected: the focused one.</summary>
-        public override int SelectedRowsCount
-        {
-            get { return focused >= 0 ? 1 : 0; }
-        }
-
         public override int FocusedRowHandle
         {
             get { return focused; }
@@ -263,11 +257,6 @@ namespace DevExpress.XtraGrid.Views.Card
                     card.ForeColor = on ? SystemColors.HighlightText : SystemColors.WindowText;
                 }
             }
-        }
-
-        public override int SelectedRowsCount
-        {
-            get { return focused >= 0 ? 1 : 0; }
         }
 
         public override DataRow GetDataRow(int rowHandle)

@@ -238,7 +238,13 @@ namespace DevExpress.XtraGrid.Views.Base
     public abstract class ColumnView : BaseView
     {
         public abstract int FocusedRowHandle { get; set; }
-        public abstract int SelectedRowsCount { get; }
+
+        /// <summary>One row at a time is selected: the focused one.</summary>
+        public int SelectedRowsCount
+        {
+            get { return FocusedRowHandle >= 0 ? 1 : 0; }
+        }
+
         public abstract DataRow GetDataRow(int rowHandle);
     }
 }
