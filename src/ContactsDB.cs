@@ -175,14 +175,14 @@ namespace QuabeLix.Contacts
             // duplicate ID throws.
             var del = new Hashtable();
 
-            foreach (ContactPhone mail in co.Phones)
+            foreach (ContactPhone phone in co.Phones)
             {
-                mail.ContactID = co.ID;
-                if (mail.isNew())
-                    InsertPhone(mail);
+                phone.ContactID = co.ID;
+                if (phone.isNew())
+                    InsertPhone(phone);
                 else
-                    UpdatePhone(mail);
-                del.Add(mail.ID, mail.ID);
+                    UpdatePhone(phone);
+                del.Add(phone.ID, phone.ID);
             }
             DataView view = getPhonesList(co.ID);
             for (int i = 0; i < view.Count; i++)
@@ -332,35 +332,35 @@ namespace QuabeLix.Contacts
         #endregion
 
         #region Emails Methods
-        public static void InsertEmail(ContactEmail co)
+        public static void InsertEmail(ContactEmail email)
         {
             //Create a new email.
-            if (!(validEmailID(co.ID)))
+            if (!(validEmailID(email.ID)))
             {
                 DataRow dr = dtDB.Tables["tblContactEmails"].NewRow();
 
-                setEmaildata(co, ref dr);
+                setEmaildata(email, ref dr);
 
                 dtDB.Tables["tblContactEmails"].Rows.Add(dr);
 
                 Save();
-                co.ID = int.Parse(dr["CE_ID"].ToString());
+                email.ID = int.Parse(dr["CE_ID"].ToString());
             }
             else
                 throw new InvalidIDException("InsertEmail: Invalid ID. Already exists");
         }
 
-        public static void UpdateEmail(ContactEmail co)
+        public static void UpdateEmail(ContactEmail email)
         {
             //Update an existing email.
-            if (validEmailID(co.ID))
+            if (validEmailID(email.ID))
             {
 
-                DataRow dr = dtDB.Tables["tblContactEmails"].Rows.Find(co.ID);
+                DataRow dr = dtDB.Tables["tblContactEmails"].Rows.Find(email.ID);
 
                 dr.BeginEdit();
 
-                setEmaildata(co, ref dr);
+                setEmaildata(email, ref dr);
 
                 dr.EndEdit();
 
@@ -370,15 +370,15 @@ namespace QuabeLix.Contacts
                 throw new InvalidIDException("UpdateEmail: Invalid ID. doesn't exists");
         }
 
-        private static void setEmaildata(ContactEmail co, ref DataRow dr)
+        private static void setEmaildata(ContactEmail email, ref DataRow dr)
         {
             // New e-mails leave CE_ID unset so the table assigns it. InsertEmail reads it back
             // from the row.
-            if (!(co.isNew()))
-                dr["CE_ID"] = co.ID;
-            dr["CO_ID"] = co.ContactID;
-            dr["CE_Email"] = co.Email;
-            dr["CE_Default"] = co.Default;
+            if (!(email.isNew()))
+                dr["CE_ID"] = email.ID;
+            dr["CO_ID"] = email.ContactID;
+            dr["CE_Email"] = email.Email;
+            dr["CE_Default"] = email.Default;
         }
 
         public static void delEmail(int EmailID)
@@ -392,17 +392,17 @@ namespace QuabeLix.Contacts
 
         public static ContactEmail getEmailInfo(int EmailID)
         {
-            ContactEmail co = new ContactEmail();
+            ContactEmail email = new ContactEmail();
             if (validEmailID(EmailID))
             {
                 DataRow dr = dtDB.Tables["tblContactEmails"].Rows.Find(EmailID);
 
-                co.ID = int.Parse(dr["CE_ID"].ToString());
-                co.ContactID = int.Parse(dr["CO_ID"].ToString());
-                co.Email = dr["CE_Email"].ToString();
-                co.Default = bool.Parse(dr["CE_Default"].ToString());
+                email.ID = int.Parse(dr["CE_ID"].ToString());
+                email.ContactID = int.Parse(dr["CO_ID"].ToString());
+                email.Email = dr["CE_Email"].ToString();
+                email.Default = bool.Parse(dr["CE_Default"].ToString());
             }
-            return co;
+            return email;
         }
 
         public static bool validEmailID(int EmailID)
@@ -426,34 +426,34 @@ namespace QuabeLix.Contacts
         #endregion
 
         #region Phones
-        public static void InsertPhone(ContactPhone co)
+        public static void InsertPhone(ContactPhone phone)
         {
             //Create a new phone.
-            if (!(validPhoneID(co.ID)))
+            if (!(validPhoneID(phone.ID)))
             {
                 DataRow dr = dtDB.Tables["tblContactPhones"].NewRow();
 
-                setPhonedata(co, ref dr);
+                setPhonedata(phone, ref dr);
 
                 dtDB.Tables["tblContactPhones"].Rows.Add(dr);
 
                 Save();
-                co.ID = int.Parse(dr["CP_ID"].ToString());
+                phone.ID = int.Parse(dr["CP_ID"].ToString());
             }
             else
                 throw new InvalidIDException("InsertPhone: Invalid ID. Already exists");
         }
 
-        public static void UpdatePhone(ContactPhone co)
+        public static void UpdatePhone(ContactPhone phone)
         {
             //Update an existing phone.
-            if (validPhoneID(co.ID))
+            if (validPhoneID(phone.ID))
             {
-                DataRow dr = dtDB.Tables["tblContactPhones"].Rows.Find(co.ID);
+                DataRow dr = dtDB.Tables["tblContactPhones"].Rows.Find(phone.ID);
 
                 dr.BeginEdit();
 
-                setPhonedata(co, ref dr);
+                setPhonedata(phone, ref dr);
 
                 dr.EndEdit();
 
@@ -463,16 +463,16 @@ namespace QuabeLix.Contacts
                 throw new InvalidIDException("UpdatePhone: Invalid ID. doesn't exists");
         }
 
-        private static void setPhonedata(ContactPhone co, ref DataRow dr)
+        private static void setPhonedata(ContactPhone phone, ref DataRow dr)
         {
             // New phones leave CP_ID unset so the table assigns it. InsertPhone reads it back
             // from the row.
-            if (!(co.isNew()))
-                dr["CP_ID"] = co.ID;
-            dr["CO_ID"] = co.ContactID;
-            dr["CP_Phone"] = co.Phone;
-            dr["PT_ID"] = co.PhoneType;
-            dr["CP_Default"] = co.Default;
+            if (!(phone.isNew()))
+                dr["CP_ID"] = phone.ID;
+            dr["CO_ID"] = phone.ContactID;
+            dr["CP_Phone"] = phone.Phone;
+            dr["PT_ID"] = phone.PhoneType;
+            dr["CP_Default"] = phone.Default;
         }
 
         public static void delPhone(int PhoneID)
@@ -486,18 +486,18 @@ namespace QuabeLix.Contacts
 
         public static ContactPhone getPhoneInfo(int PhoneID)
         {
-            ContactPhone co = new ContactPhone();
+            ContactPhone phone = new ContactPhone();
             if (validPhoneID(PhoneID))
             {
                 DataRow dr = dtDB.Tables["tblContactPhones"].Rows.Find(PhoneID);
 
-                co.ID = int.Parse(dr["CP_ID"].ToString());
-                co.ContactID = int.Parse(dr["CO_ID"].ToString());
-                co.Phone = dr["CP_Phone"].ToString();
-                co.PhoneType = int.Parse(dr["PT_ID"].ToString());
-                co.Default = bool.Parse(dr["CP_Default"].ToString());
+                phone.ID = int.Parse(dr["CP_ID"].ToString());
+                phone.ContactID = int.Parse(dr["CO_ID"].ToString());
+                phone.Phone = dr["CP_Phone"].ToString();
+                phone.PhoneType = int.Parse(dr["PT_ID"].ToString());
+                phone.Default = bool.Parse(dr["CP_Default"].ToString());
             }
-            return co;
+            return phone;
         }
 
         public static bool validPhoneID(int PhoneID)
