@@ -259,8 +259,7 @@ namespace QuabeLix.Contacts
 
         public override bool isValidForm()
         {
-            bool tmpResult = true;
-            tmpResult = base.isValidForm();
+            bool tmpResult = base.isValidForm();
 
             // ItemIndex is -1 when the edit value matches no row of the filtered view, including a
             // type outside this editor's filter.
